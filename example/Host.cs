@@ -33,23 +33,23 @@ public static class Host {
 	/// </summary>
 	public static string Do (string line) {
 		string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
-		string rest = string.Join (" ", words.Skip (1));
-		if (words [0] == "tap") {
+		string command = words.FirstOrDefault (), rest = string.Join (" ", words.Skip (1));
+		if (command == "tap") {
 			Button button = Object.FindObjectsOfType<Button> ().FirstOrDefault (b => b.name == rest);
 			if (button && button.interactable)
 				button.onClick.Invoke ();
-		} else if (words [0] == "shoot") {
+		} else if (command == "shoot") {
 			// Stands for the player's weapon, which is not in these files.
 			NPCBehaviour bot = BotController.Instance.GetSpawnedObjects ().FirstOrDefault ();
 			if (bot)
 				BotController.Instance.Kill (bot);
-		} else if (words [0] == "menu") {
+		} else if (command == "menu") {
 			// The editor's context menu on the object's behaviour.
 			MonoBehaviour target = GameObject.Find (words [1]).GetComponent<MonoBehaviour> ();
 			string item = string.Join (" ", words.Skip (2));
 			target.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				.First (m => m.GetCustomAttribute<ContextMenu> ()?.menuItem == item).Invoke (target, null);
-		} else if (words [0] == "wait")
+		} else if (command == "wait")
 			Frames ((int)Math.Round (float.Parse (rest) / Engine.Step));
 		Frames (5);
 		return Screen ();
