@@ -71,10 +71,12 @@ public class Radar : MonoBehaviour
         npces.AddRange(questNPCes);
         //display all bots on radar
         int n = 2;
-        // The index n advances for every bot, in range or not, so there must be at least 2 + bots
-        // + added objects Images.
+        // The index n advances for every active bot, in range or not, so there must be at least 2 +
+        // active bots + added objects Images.
         foreach (NPCBehaviour bot in npces)
         {
+            //pooled (inactive) bots get no dot
+            if (!bot.gameObject.activeSelf) continue;
             //get distance to bot
             Vector3 distanceVector = bot.transform.position - playerTransform.position;
 

@@ -223,6 +223,9 @@ public class GameTests {
 		Host.Do ("shoot");
 		Assert.Equal (90, main.radar.transform.rotation.eulerAngles.z);
 		Assert.Equal (2, count (Color.red));
+		main.spawn_controller.GetSpawnedObjects () [0].gameObject.SetActive (false);
+		Host.Do ("wait 0");
+		Assert.Equal (0, count (Color.red));
 	}
 
 	[Fact]
