@@ -10,7 +10,7 @@ public class Radar : MonoBehaviour
     private List<NPCBehaviour> npces;
     private List<NPCBehaviour> questNPCes;
     private List<Transform> AddedNpc;
-    public UnityEngine.UI.Image[] radarObjects;
+    public Image[] radarObjects;
 
     public GameObject questBots;
     private Transform playerTransform;
@@ -38,7 +38,7 @@ public class Radar : MonoBehaviour
     void Update()
     {
         //get player rotation
-        a = playerTransform.transform.rotation.eulerAngles.y;
+        a = playerTransform.rotation.eulerAngles.y;
         //rotate radar background image
         transform.rotation = Quaternion.Euler(0, 0, a);
         //reset bots dots to calpha
@@ -57,7 +57,7 @@ public class Radar : MonoBehaviour
         {
             if (bot.gameObject.activeSelf)
             {
-                pullAnimals.Add(bot.gameObject.transform);
+                pullAnimals.Add(bot.transform);
             }
         }
         //check quset bots for destroyed
@@ -133,7 +133,7 @@ public class Radar : MonoBehaviour
                 else
                 {
                     botColor[n].color = calpha;
-                    botColor[n].name = string.Format("干净");
+                    botColor[n].name = "干净";
                 }
                 //get player rotation
                 a = playerTransform.rotation.eulerAngles.y;
