@@ -74,7 +74,6 @@ public class MainConroller : MonoBehaviour {
 
 		gold.text = StaticData.GoldCurrent.ToString ();
 
-		int tutCompleted = PlayerPrefs.GetInt ("TutorialCompleted", 0);
 		if(!StaticData.TutorialCompleted)
 		{
 			Pause();
@@ -142,14 +141,14 @@ public class MainConroller : MonoBehaviour {
 			}
 		}
 
-		FindObjectOfType<UnityStandardAssets.CrossPlatformInput.MobileControlRig> ().ShowStick (false);
+		FindObjectOfType<MobileControlRig> ().ShowStick (false);
 		player.step_snd.mute = true;
 		Time.timeScale = 0;
 	}
 
 	public void pausegame()
 	{
-		FindObjectOfType<UnityStandardAssets.CrossPlatformInput.MobileControlRig> ().ShowStick (false);
+		FindObjectOfType<MobileControlRig> ().ShowStick (false);
 		player.step_snd.mute = true;
 		Time.timeScale = 0;
 	}
@@ -159,7 +158,7 @@ public class MainConroller : MonoBehaviour {
 	/// </summary>
 	public void Play(bool showStick = true){
 		if(showStick)
-			FindObjectOfType<UnityStandardAssets.CrossPlatformInput.MobileControlRig> ().ShowStick (true);
+			FindObjectOfType<MobileControlRig> ().ShowStick (true);
 		Time.timeScale = 1;
 		player.step_snd.mute = false;
 	}

@@ -52,8 +52,6 @@ public class MenuController : MonoBehaviour {
 		GLG_Block.gameObject.SetActive (true);
 		Blocks.Add (GLG_Block.gameObject);
 
-		var w = Levels.sizeDelta;
-
 		GridLayoutGroup grid = Levels.GetComponent<GridLayoutGroup> ();
 		Spacing = grid.spacing.x;
 		// Half the grid spacing on each side; the int cast comes first, so spacing 25 gives 12.

@@ -163,9 +163,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class RectTransform : Transform {
-		public Vector2 sizeDelta;
-	}
+	public class RectTransform : Transform { }
 
 	public class AsyncOperation {
 		public bool isDone = true;
